@@ -214,6 +214,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 
 
@@ -242,6 +243,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 
         private void ReadFavorites()
@@ -271,6 +273,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 
 
@@ -300,6 +303,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
         private void ReadPopular()
         {
@@ -321,6 +325,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 
         private void ReadCountries()
@@ -346,6 +351,7 @@ namespace torteVik
             }
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 
         private void ReadChannels()
@@ -369,6 +375,7 @@ namespace torteVik
               m_ChannelList.Add(Channel.ReadFromLine(this,line));
             line = reader.ReadLine();
           }
+          reader.Close();
         }
 #endregion           
 
