@@ -34,6 +34,7 @@ namespace example
                 Thread.Sleep(50);
             }
             Console.WriteLine("Welcome: " + app.WelcomeMessage.Text);
+            // The welcome page reads Footer once the load is done; that ends welcome mode.
             app.Footer.ToString();
             Console.WriteLine("Bye: " + app.WelcomeMessage.Text);
             Console.WriteLine(app.JalbetorWebareVersion);

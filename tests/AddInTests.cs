@@ -58,6 +58,7 @@ namespace tests
         static torteVik.Application Load()
         {
             torteVik.Application app = Launch();
+            // Read as the welcome page does; that starts the load.
             Assert.NotNull(app.WelcomeMessage);
             for (int i = 0; i < 200 && !app.InitDone.Value; i++)
             {
