@@ -116,10 +116,10 @@ namespace ElnonexService
             return new XDocument(new XElement(g_Soap + "Envelope", new XElement(g_Soap + "Body", answer))).ToString();
         }
 
-        /// <summary>Usage: ElnonexService PORT [DATAFOLDER]; runs until it is stopped.</summary>
+        /// <summary>Usage: ElnonexService PORT; serves the data folder beside it until it is stopped.</summary>
         static void Main(string[] args)
         {
-            string folder = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
             new Server(Convert.ToInt32(args[0]), folder).Start();
             Console.WriteLine("[elnonex] serving " + folder + " on 127.0.0.1:" + args[0]);
             Thread.Sleep(Timeout.Infinite);
