@@ -114,6 +114,11 @@ namespace tests
         [Fact]
         public void FooterEndsWelcomeAndMainPageShowsFavoritesFirstWhenThereAreSome()
         {
+            // Read before the load has finished, Footer leaves welcome mode on.
+            torteVik.Application early = Launch();
+            early.Footer.ToString();
+            Assert.True(early.WelcomeMode.Value);
+
             torteVik.Application app = Load();
             app.Footer.ToString();
             Assert.False(app.WelcomeMode.Value);

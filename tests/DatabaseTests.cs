@@ -40,6 +40,10 @@ namespace tests
             Assert.True(reader.Open(m_archive));
             Assert.Equal(7, reader.Version);
             Assert.Equal("second file", new StreamReader(reader.getStream("b.txt")).ReadToEnd());
+            // A second reader of the same archive needs only read access too.
+            DatabaseReader second = new DatabaseReader();
+            Assert.True(second.Open(m_archive));
+            second.Close();
             string copy = Path.Combine(m_dir, "copy.txt");
             reader.getfile("a.txt", copy);
             Assert.Equal("first", File.ReadAllText(copy));
@@ -68,7 +72,7 @@ namespace tests
         }
 
         [Fact]
-        public void MissingNameWritesNothingAndExistingArchiveIsNotOverwritten()
+        public void MissingNameWritesNothingAndExistingArchiveOrRepeatedNameIsRefused()
         {
             Pack();
             DatabaseReader reader = new DatabaseReader();
@@ -78,6 +82,13 @@ namespace tests
             Assert.False(File.Exists(target));
             reader.Close();
             Assert.Throws<IOException>(() => Pack());
+
+            // The archive keeps only file names, so a name from another folder can't go in twice.
+            Directory.CreateDirectory(Path.Combine(m_dir, "other"));
+            File.WriteAllText(Path.Combine(m_dir, "other", "a.txt"), "other");
+            DatabaseWriter writer = new DatabaseWriter();
+            writer.AddDirectory(Path.Combine(m_dir, "in"));
+            Assert.Throws<ArgumentException>(() => writer.AddFile(Path.Combine(m_dir, "other", "a.txt")));
         }
 
         [Fact]

@@ -31,8 +31,9 @@ namespace createdatabase
 
         public void AddFile(string file)
         {
-            // SortedList.Add throws on a path that was already added.
-            m_FileList.Add(file, null);
+            // The archive keeps only the file name, so SortedList.Add throws on a name that was
+            // already added, from this folder or another.
+            m_FileList.Add(Path.GetFileName(file), file);
         }
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace createdatabase
             m_FileList.GetEnumerator();
             foreach (DictionaryEntry de in m_FileList)
             {
-                string s = de.Key.ToString ();
+                string s = de.Value.ToString ();
                 FileInfo f = new FileInfo(s);
                 wt.Write(f.Name);
                 wt.Write(f.Length);
@@ -63,8 +64,8 @@ namespace createdatabase
 
             foreach (DictionaryEntry de in m_FileList)
             {
-                string s = de.Key.ToString();
-                FileStream rd = new FileStream(s, FileMode.Open);
+                string s = de.Value.ToString();
+                FileStream rd = new FileStream(s, FileMode.Open, FileAccess.Read);
 
                 int len = 0;
                 do
@@ -122,7 +123,7 @@ namespace createdatabase
             try
             {
                 FileInfo f = new FileInfo ( databasepath);
-                rd = new BinaryReader(new FileStream(databasepath, FileMode.Open));
+                rd = new BinaryReader(new FileStream(databasepath, FileMode.Open, FileAccess.Read));
                                 long index = 0;
                 // A length that differs from the real file size means a truncated or extended
                 // archive, so Open returns false.
@@ -150,7 +151,7 @@ namespace createdatabase
                 m_BaseOffset = (int)rd.BaseStream.Position;
                 rd.Close();
 
-                m_dataStream = new FileStream(databasepath, FileMode.Open);
+                m_dataStream = new FileStream(databasepath, FileMode.Open, FileAccess.Read);
             }
             catch (Exception)
             {

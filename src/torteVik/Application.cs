@@ -65,7 +65,7 @@ namespace torteVik
         }
         static System.IO.Stream GetLocalStream(string filename) {
         
-         return new System.IO.FileStream(filename, System.IO.FileMode.Open);
+         return new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         }
         static System.IO.Stream GetURLStream(string strURL)
         {
@@ -442,9 +442,9 @@ namespace torteVik
         public FooterText Footer
         {
           get {
-                // The first read at stage 2 or lower ends welcome mode and moves to stage 3, so
-                // this runs once. It reads m_Database and so relies on the database being set.
-                if( m_PrepareDataStage <= 2) {
+                // The first read once the load is done (stage 2) ends welcome mode and moves to
+                // stage 3, so this runs once. Reads before that leave welcome mode on.
+                if( m_PrepareDataStage == 2) {
                   m_PrepareDataStage = 3;
                   m_WelcomeMode.Value = false;  //fubar entry
                   SetWelcomeText(m_Database.ByeByeMesage,0);

@@ -30,7 +30,7 @@ namespace torteVik
 
         static private Stream GetLocalStream(String filename)
         {
-            return new FileStream(filename, FileMode.Open);
+            return new FileStream(filename, FileMode.Open, FileAccess.Read);
         }
 
         static private Stream GetURLStream(String strURL)
