@@ -47,13 +47,12 @@ namespace createdatabase
 
             BinaryWriter wt = new BinaryWriter(new FileStream(databaseFile, FileMode.CreateNew));
 
-            long m_Index = 0;
+            long databaseSize = 0;
 
-            wt.Write(m_Index);  // 8 Bytes  File size placeholder
+            wt.Write(databaseSize);  // 8 Bytes  File size placeholder
             wt.Write(version);  // 4 Bytes  Version
             wt.Write(m_FileList.Count);// 4 Bytes  # of Files
 
-            m_FileList.GetEnumerator();
             foreach (DictionaryEntry de in m_FileList)
             {
                 string s = de.Value.ToString ();
@@ -70,7 +69,7 @@ namespace createdatabase
                 int len = 0;
                 do
                 {
-                    len = rd.Read(bdata, 0, 1024);
+                    len = rd.Read(bdata, 0, bdata.Length);
                     if (len > 0)
                     {
                         wt.Write(bdata, 0, len);
@@ -85,9 +84,9 @@ namespace createdatabase
 
             {
                 FileInfo f = new FileInfo(databaseFile);
-                m_Index = f.Length;
+                databaseSize = f.Length;
                 wt = new BinaryWriter(new FileStream(databaseFile, FileMode.Open ));
-                wt.Write(m_Index);
+                wt.Write(databaseSize);
                 wt.Close();                    
             }
         }
@@ -124,7 +123,7 @@ namespace createdatabase
             {
                 FileInfo f = new FileInfo ( databasepath);
                 rd = new BinaryReader(new FileStream(databasepath, FileMode.Open, FileAccess.Read));
-                                long index = 0;
+                long index = 0;
                 // A length that differs from the real file size means a truncated or extended
                 // archive, so Open returns false.
                 long fileSize = rd.ReadInt64();
