@@ -206,7 +206,7 @@ namespace torteVik
               {
                 m_MasterCategoryList.Add(cat);
                 // A category with no channels stays in the master list but is not shown.
-                if( 0 != ((ListDataSet)cat.Channels).Count)
+                if( 0 != cat.Channels.Count)
                 {
                   m_DisplayCategoryList.Add(cat);
                 }
@@ -343,7 +343,7 @@ namespace torteVik
               if(country != null)
               {
                 m_MasterCountryList.Add(country);
-                if( 0 != ((ListDataSet)country.Channels).Count)
+                if( 0 != country.Channels.Count)
                 {
                   m_DisplayCountryList.Add(country);
                 }
@@ -601,12 +601,9 @@ namespace torteVik
         {
           // Remembered for ChannelUp, ChannelDown and AddCurrentChannelToFavorites.
           m_CurrentlyPlaying = ch;
-          string chStreamURL = "";
-
-          chStreamURL = ch.streamurl;
           m_ShowChannelUI.Value = true;
           if( !m_bMCMLPad)
-            MediaCenterEnvironment.PlayMedia(MediaType.Video, chStreamURL, false);
+            MediaCenterEnvironment.PlayMedia(MediaType.Video, ch.streamurl, false);
 
         }
 
@@ -798,7 +795,7 @@ namespace torteVik
           foreach(Country c in m_MasterCountryList)
           {
             c.UpdateChannelList(cat);
-            if( 0 != ((ListDataSet)c.Channels).Count)
+            if( 0 != c.Channels.Count)
               m_DisplayCountryList.Add(c);
           }
 
