@@ -51,7 +51,7 @@ namespace torteVik
         /// playback, full screen, back) are skipped.
         /// </summary>
         bool m_bMCMLPad = true;
-        ArrayList m_AreaChioceName;
+        ArrayList m_AreaChoices;
    
 
 #region Interface Procs
@@ -505,48 +505,48 @@ namespace torteVik
        {
             get
             {
-              if(m_AreaChioceName == null) {
-                m_AreaChioceName = new ArrayList();
+              if(m_AreaChoices == null) {
+                m_AreaChoices = new ArrayList();
                 if(m_FavoritesList.Count == 0) {
-                  m_AreaChioceName.Add(new TopLevelOption("Popular", 
+                  m_AreaChoices.Add(new TopLevelOption("Popular", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfPopular"));
 
-                  m_AreaChioceName.Add(new TopLevelOption("Favorites", 
+                  m_AreaChoices.Add(new TopLevelOption("Favorites", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfFavorites"));
                 }
                 else {
-                  m_AreaChioceName.Add(new TopLevelOption("Favorites", 
+                  m_AreaChoices.Add(new TopLevelOption("Favorites", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfFavorites"));
 
-                  m_AreaChioceName.Add(new TopLevelOption("Popular", 
+                  m_AreaChoices.Add(new TopLevelOption("Popular", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfPopular"));
 
                 }
-                  m_AreaChioceName.Add(new TopLevelOption("Recently Added", 
+                  m_AreaChoices.Add(new TopLevelOption("Recently Added", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfNewlyAdded"));
 
-                  m_AreaChioceName.Add(new TopLevelOption("Categories", 
+                  m_AreaChoices.Add(new TopLevelOption("Categories", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfCategories"));
 
-                  m_AreaChioceName.Add(new TopLevelOption("Countries", 
+                  m_AreaChoices.Add(new TopLevelOption("Countries", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder", 
                                 "resx://torteVik/torteVik.Resources/TorteVik_Folder",
                                 "resx://torteVik/torteVik.Resources/torteVikv4#GroupOfCountries"));
 
               }
-                return m_AreaChioceName;
+                return m_AreaChoices;
             }
         }
 
